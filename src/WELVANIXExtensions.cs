@@ -1113,7 +1113,7 @@ namespace BririMex
             [DispId(-4)]
             public System.Collections.ArrayList GetEnumerator()
             {
-                return (System.Collections.ArrayList)mcolOfferings.GetEnumerator();
+                return (mcolOfferings);
             }
 
 
@@ -1216,7 +1216,7 @@ namespace BririMex
             [DispId(-4)]
             public System.Collections.ArrayList GetEnumerator()
             {
-                return (System.Collections.ArrayList)mcolErrors.GetEnumerator();
+                return (mcolErrors);
             }
 
 
