@@ -4,9 +4,6 @@
 set -euo pipefail
 here=$(cd "$(dirname "$0")" && pwd)
 export MONO_IOMAP=all LD_LIBRARY_PATH="$here/stubs/usps4cb${LD_LIBRARY_PATH:+:$LD_LIBRARY_PATH}"
-if [ ! "$here/stubs/usps4cb/libusps4cb.so" -nt "$here/stubs/usps4cb/usps4cb.c" ]; then
-  gcc -shared -fPIC -o "$here/stubs/usps4cb/libusps4cb.so" "$here/stubs/usps4cb/usps4cb.c" -lzint
-fi
 "$here/stubs/start"
 dotnet build "$here/examples/Host/Host.csproj" -nologo -v q >"$here/stubs/run/host-build.log" 2>&1 || { cat "$here/stubs/run/host-build.log"; exit 1; }
 exec mono "$here/examples/Host/bin/Debug/net48/Host.exe" "$@"

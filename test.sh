@@ -14,7 +14,6 @@ fi
 
 # Mono maps the backslashes in the INI paths, and finds libusps4cb.so for "usps4cb.dll".
 export MONO_IOMAP=all LD_LIBRARY_PATH="$here/stubs/usps4cb${LD_LIBRARY_PATH:+:$LD_LIBRARY_PATH}"
-gcc -shared -fPIC -o "$here/stubs/usps4cb/libusps4cb.so" "$here/stubs/usps4cb/usps4cb.c" -lzint
 started=
 [ -s "$here/stubs/run/standin.pid" ] && kill -0 "$(cat "$here/stubs/run/standin.pid")" 2>/dev/null || started=yes
 "$here/stubs/start"
