@@ -2,11 +2,13 @@ using System;
 using System.IO;
 using Xunit;
 
+// Some tests set environment variables, which is not safe while tests on other threads read them.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 namespace BririMex.Tests
 {
     /// <summary>
     /// The jobs that need no outside service, called through the component as the host gets it.
-    /// The tests that set environment variables stand in this one class, so they never run at once.
     /// </summary>
     public class LocalJobsTests
     {
