@@ -91,24 +91,27 @@ namespace BririMex
                 objRequest.Headers["Authorization"] = "Token token=" + strUniteToken; ;
 
                 //Get the response from Unite for the GET call, which should be a person record.
-                HttpWebResponse objResponse = (HttpWebResponse)objRequest.GetResponse();
-                // GetResponse throws for 4xx and 5xx statuses, so strReturnCode is set here only
-                // on success, e.g. "OK".
-                strReturnCode = objResponse.StatusCode.ToString();
-                StreamReader objReader = new StreamReader(objResponse.GetResponseStream());
-                intPos = 130;
-                // ReadLine strips line breaks, so the body is returned with them removed;
-                // whitespace between JSON tokens carries no meaning.
-                string strLine = objReader.ReadLine();
-                string strResponseData = "";
-                while (strLine != null)
+                // The using closes the response, and with it the connection, also when reading fails.
+                using (HttpWebResponse objResponse = (HttpWebResponse)objRequest.GetResponse())
                 {
-                    strResponseData += strLine;
-                    strLine = objReader.ReadLine();
+                    // GetResponse throws for 4xx and 5xx statuses, so strReturnCode is set here only
+                    // on success, e.g. "OK".
+                    strReturnCode = objResponse.StatusCode.ToString();
+                    StreamReader objReader = new StreamReader(objResponse.GetResponseStream());
+                    intPos = 130;
+                    // ReadLine strips line breaks, so the body is returned with them removed;
+                    // whitespace between JSON tokens carries no meaning.
+                    string strLine = objReader.ReadLine();
+                    string strResponseData = "";
+                    while (strLine != null)
+                    {
+                        strResponseData += strLine;
+                        strLine = objReader.ReadLine();
+                    }
+                    objReader.Close();
+                    objResponse.Close();
+                    return (strResponseData);
                 }
-                objReader.Close();
-                objResponse.Close();
-                return (strResponseData);
             }
             catch (Exception ex)
             {
@@ -142,13 +145,12 @@ namespace BririMex
 
                 objRequest.Method = "PUT";
                 objRequest.ContentType = "application/json; charset=utf-8";
-                // ContentLength counts characters; it equals the bytes written because the ASCII
-                // writer emits one byte per character. It has to be set before GetRequestStream is
-                // called.
-                objRequest.ContentLength = strData.Length;
+                // ContentLength counts the UTF-8 bytes that the writer below emits (no byte order
+                // mark). It has to be set before GetRequestStream is called.
+                objRequest.ContentLength = Encoding.UTF8.GetByteCount(strData);
                 //Get a stream for writing the request data    
                 intPos = 110;
-                using (StreamWriter writer = new StreamWriter(objRequest.GetRequestStream(), Encoding.ASCII))
+                using (StreamWriter writer = new StreamWriter(objRequest.GetRequestStream(), new UTF8Encoding(false)))
                 {
                     writer.Write(strData);
                 }
@@ -161,7 +163,8 @@ namespace BririMex
                 // A successful call returns e.g. "OK (Trace=115)".
                 return (strReturnCode + " (Trace=" + intPos.ToString() + ")");
             }
-            catch (WebException we)
+            // Without a server response (no connection, timeout) the next catch returns the message.
+            catch (WebException we) when (we.Response != null)
             {
                 // When the server answered with an error status, its status name and body are
                 // combined, e.g. "BadRequest -- {...}", and returned both as the result and in

@@ -68,16 +68,17 @@ namespace BririMex.Tests
         {
             string strEmail = Guid.NewGuid().ToString("N") + "@example.org";
             string strReturnCode = "";
-            Assert.Equal("OK (Trace=115)", mobjExt.UnitePutPeople(mucUniteURL + "1", mucUniteToken, "{\"id\":1,\"first_name\":\"Ruth\",\"email\":\"" + strEmail + "\"}", ref strReturnCode));
+            Assert.Equal("OK (Trace=115)", mobjExt.UnitePutPeople(mucUniteURL + "1", mucUniteToken, "{\"id\":1,\"first_name\":\"Renée\",\"email\":\"" + strEmail + "\"}", ref strReturnCode));
 
             strReturnCode = "";
             string strPerson = mobjExt.UniteGetPeople(mucUniteURL + "1", mucUniteToken, 1, ref strReturnCode);
             Assert.Equal("OK", strReturnCode);
             Assert.Contains(strEmail, strPerson);
+            Assert.Contains("\"first_name\":\"Renée\"", strPerson);
         }
 
         [Fact]
-        public void Unite_MissingOrWrongTokenIsRefused()
+        public void Unite_ErrorsComeBackAsMessages()
         {
             string strReturnCode = "unchanged";
             Assert.Equal("MISSING CREDENTIALS", mobjExt.UniteGetPeople(mucUniteURL + "1", "  ", 1, ref strReturnCode));
@@ -87,6 +88,9 @@ namespace BririMex.Tests
             Assert.StartsWith("100 : ", mobjExt.UniteGetPeople(mucUniteURL + "1", "wrong", 1, ref strReturnCode));
             Assert.Equal("Unauthorized -- {\"error\":\"Unauthorized\"}", mobjExt.UnitePutPeople(mucUniteURL + "1", "wrong", "{}", ref strReturnCode));
             Assert.Equal("Unauthorized -- {\"error\":\"Unauthorized\"}", strReturnCode);
+
+            // Nothing listens on port 1, so there is no response to read.
+            Assert.StartsWith("An error occurred after line 110: ", mobjExt.UnitePutPeople("http://127.0.0.1:1/people/1", mucUniteToken, "{}", ref strReturnCode));
         }
     }
 }
