@@ -169,12 +169,10 @@ namespace BririMex
                 // When the server answered with an error status, its status name and body are
                 // combined, e.g. "BadRequest -- {...}", and returned both as the result and in
                 // strReturnCode.
-                var httpActualResciprocalResponse = we.Response;
-                using (httpActualResciprocalResponse)
+                using (HttpWebResponse objErrorResponse = (HttpWebResponse)we.Response)
                 {
-                    HttpWebResponse httpACTUALresponse = (HttpWebResponse)httpActualResciprocalResponse;
-                    strReturnCode = httpACTUALresponse.StatusCode.ToString();
-                    using (var data = httpActualResciprocalResponse.GetResponseStream())
+                    strReturnCode = objErrorResponse.StatusCode.ToString();
+                    using (var data = objErrorResponse.GetResponseStream())
                     {
                         string text = new StreamReader(data).ReadToEnd();
                         strReturnCode = strReturnCode + " -- " + text;
