@@ -52,15 +52,13 @@ namespace BririMex
         public string EncodeZipToIMB_USPS4CB(string strTracking, string strRouting)
         {
             StringBuilder OutputBuffer;
-            string strIMB;
             try
             {
                 // The native call writes its output into this buffer, so the result must fit
                 // within its 65-character capacity.
                 OutputBuffer = new StringBuilder(65);
                 USPS4CB(strTracking, strRouting, OutputBuffer);
-                strIMB = OutputBuffer.ToString();
-                return (strIMB);
+                return (OutputBuffer.ToString());
             }
             catch
             {
@@ -84,11 +82,10 @@ namespace BririMex
                 {
                     return ("MISSING CREDENTIALS");
                 }
-                string strNewURL = strUniteURL;
-                HttpWebRequest objRequest = (HttpWebRequest)WebRequest.Create(strNewURL);
+                HttpWebRequest objRequest = (HttpWebRequest)WebRequest.Create(strUniteURL);
 
                 // Sent as "Token token=" followed by the trimmed token.
-                objRequest.Headers["Authorization"] = "Token token=" + strUniteToken; ;
+                objRequest.Headers["Authorization"] = "Token token=" + strUniteToken;
 
                 //Get the response from Unite for the GET call, which should be a person record.
                 // The using closes the response, and with it the connection, also when reading fails.
@@ -129,10 +126,9 @@ namespace BririMex
         {
             int intPos = 100;
 
-            string strNewURL = strUniteURL;
             // The request is created outside the try, so an invalid or null URL throws to the
             // caller instead of returning a message.
-            HttpWebRequest objRequest = (HttpWebRequest)WebRequest.Create(strNewURL);
+            HttpWebRequest objRequest = (HttpWebRequest)WebRequest.Create(strUniteURL);
             try
             {
                 strUniteToken = (strUniteToken ?? "").Trim();
@@ -141,7 +137,7 @@ namespace BririMex
                     return ("MISSING CREDENTIALS");
                 }
                 intPos = 105;
-                objRequest.Headers["Authorization"] = "Token token=" + strUniteToken; ;
+                objRequest.Headers["Authorization"] = "Token token=" + strUniteToken;
 
                 objRequest.Method = "PUT";
                 objRequest.ContentType = "application/json; charset=utf-8";
@@ -194,8 +190,7 @@ namespace BririMex
         public string CreateNewGuid()
         {
             // "N" gives 32 hex digits with no dashes, unlike the "D" IDs sent to Vanco.
-            string strResult = System.Guid.NewGuid().ToString("N");
-            return (strResult);
+            return (System.Guid.NewGuid().ToString("N"));
         }
 
         /// <summary>
@@ -405,7 +400,7 @@ namespace BririMex
         {
             // ExpandEnvironmentVariables leaves an undefined variable as literal text, so a
             // missing %PUBLIC% yields "%PUBLIC%\".
-            return (Environment.ExpandEnvironmentVariables(@"%PUBLIC%").ToString() + "\\");
+            return (Environment.ExpandEnvironmentVariables(@"%PUBLIC%") + "\\");
         }
         /// <summary>
         /// Returns the current user's application data folder as a directory path with trailing slash.
@@ -413,7 +408,7 @@ namespace BririMex
         /// <returns>String containing directory path</returns>
         public string GetFolderAppData()
         {
-            return (Environment.ExpandEnvironmentVariables(@"%APPDATA%").ToString() + "\\");
+            return (Environment.ExpandEnvironmentVariables(@"%APPDATA%") + "\\");
         }
         /// <summary>
         /// Returns the all users data folder as a directory path with trailing slash.
@@ -421,19 +416,19 @@ namespace BririMex
         /// <returns>String containing directory path</returns>
         public string GetFolderAllUsers()
         {
-            return (Environment.ExpandEnvironmentVariables(@"%ALLUSERSPROFILE%").ToString() + "\\");
+            return (Environment.ExpandEnvironmentVariables(@"%ALLUSERSPROFILE%") + "\\");
         }
 
         public string GetShepherdsStaffAppDataFolder()
         {
             // With %ALLUSERSPROFILE% set to C:\ProgramData this gives "C:\ProgramData\RENVATRA
             // Shepherds Staff 8\"; the INI path below is built the same way.
-            return (Environment.ExpandEnvironmentVariables(@"%ALLUSERSPROFILE%").ToString() + "\\" + mucSS_Folder + "\\");
+            return (Environment.ExpandEnvironmentVariables(@"%ALLUSERSPROFILE%") + "\\" + mucSS_Folder + "\\");
         }
 
         public string GetShepherdsStaffINIPathAndName()
         {
-            return (Environment.ExpandEnvironmentVariables(@"%ALLUSERSPROFILE%").ToString() + "\\" + mucSS_Folder + "\\STAFF8.INI");
+            return (Environment.ExpandEnvironmentVariables(@"%ALLUSERSPROFILE%") + "\\" + mucSS_Folder + "\\STAFF8.INI");
         }
 
         public string GetShepherdsStaffKeyName_DatabasePath()
@@ -708,7 +703,6 @@ namespace BririMex
                 if (objResponse.SelectSingleNode("/VancoWS/Response/Transactions/Transaction") != null)
                 {
                     colResponseNodes = objResponse.SelectNodes("//Transactions/Transaction");
-                    int intNumRecs = colResponseNodes.Count;
                     strTransRef = "";
                     strCustomerID = "";
                     strCustomerRef = "";
@@ -764,7 +758,7 @@ namespace BririMex
                         intPos = 120;
                         strPaymentMethodRef = ThisNode["PaymentMethodRef"].InnerText;
                         strDepositDate = ThisNode["DepositDate"].InnerText;
-                        strProcessDate = ThisNode["ProcessDate"].InnerText; ;
+                        strProcessDate = ThisNode["ProcessDate"].InnerText;
                         strSettlementDate = ThisNode["SettlementDate"].InnerText;
                         // One offering is created per Fund element, with the transaction's fields
                         // copied into each. A transaction with two funds yields two offerings
